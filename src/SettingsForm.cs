@@ -84,10 +84,11 @@ namespace SDWorkFrame
             };
             // Placed from ClientSize after the tabs are added so it sits 16 px in from the
             // bottom-right corner. The Bottom|Right anchor keeps it there if the client area
-            // changes. The button is added after the docked TabControl, so it sits on top of the
-            // tab area.
+            // changes. It is added after the docked TabControl and brought to the front, so it
+            // sits on top of the tab area.
             btnOK.Location = new Point(ClientSize.Width - 106, ClientSize.Height - 46);
             Controls.Add(btnOK);
+            btnOK.BringToFront();
             AcceptButton = btnOK;
         }
 
