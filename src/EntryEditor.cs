@@ -97,22 +97,22 @@ namespace SDWorkFrame
         public string From { get; set; }
         public string To { get; set; }
 
-        /// <summary>ボタン背景色（ARGB）。-1 なら未指定（Color.Empty）。</summary>
-        public int BackColorArgb { get; set; } = -1;
+        /// <summary>ボタン背景色（ARGB）。0 なら未指定（Color.Empty）。</summary>
+        public int BackColorArgb { get; set; } = 0;
 
         public ReplaceButtonConfig() { }
 
-        public ReplaceButtonConfig(string label, string from, string to, int backColorArgb = -1)
+        public ReplaceButtonConfig(string label, string from, string to, int backColorArgb = 0)
         {
             Label = label; From = from; To = to; BackColorArgb = backColorArgb;
         }
 
         public Color ButtonBackColor
         {
-            // -1 is 0xFFFFFFFF, opaque white, so pure white cannot be stored and reads back as
-            // Color.Empty.
-            get => BackColorArgb == -1 ? Color.Empty : Color.FromArgb(BackColorArgb);
-            set => BackColorArgb = value.IsEmpty ? -1 : value.ToArgb();
+            // 0 is fully transparent black, which the colour dialog never gives, so opaque white
+            // (-1) can be stored.
+            get => BackColorArgb == 0 ? Color.Empty : Color.FromArgb(BackColorArgb);
+            set => BackColorArgb = value.IsEmpty ? 0 : value.ToArgb();
         }
 
         /// <summary>

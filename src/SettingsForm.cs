@@ -278,9 +278,9 @@ namespace SDWorkFrame
         private void AddReplace()
         {
             if (!ValidateReplace()) return;
-            // Label, From and To are trimmed before storing. The -1 argument is passed on to
+            // Label, From and To are trimmed before storing. The 0 argument is passed on to
             // ReplaceButtonConfig as it stands.
-            var r = new ReplaceButtonConfig(_txtLabel.Text.Trim(), _txtFrom.Text.Trim(), _txtTo.Text.Trim(), -1);
+            var r = new ReplaceButtonConfig(_txtLabel.Text.Trim(), _txtFrom.Text.Trim(), _txtTo.Text.Trim(), 0);
             if (_pnlColorPreview.Tag is Color c) r.ButtonBackColor = c;
             _replaceConfigs.Add(r);
             RefreshReplaceList(); ClearReplaceInputs();

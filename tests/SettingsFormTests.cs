@@ -107,7 +107,7 @@ namespace SDWorkFrame.Tests
                 Ui.Click(tab, "なし");
                 Ui.Click(tab, "更新");
                 Assert.Equal("赤  (red → green)", _replaces[0].ToString());
-                Assert.Equal(-1, _replaces[0].BackColorArgb);
+                Assert.Equal(0, _replaces[0].BackColorArgb);
 
                 list.SelectedIndex = 0;
                 Ui.Click(tab, "▼");
