@@ -98,7 +98,7 @@ namespace SDWorkFrame
         public string To { get; set; }
 
         /// <summary>ボタン背景色（ARGB）。0 なら未指定（Color.Empty）。</summary>
-        public int BackColorArgb { get; set; } = 0;
+        public int BackColorArgb { get; set; }
 
         public ReplaceButtonConfig() { }
 

@@ -278,9 +278,8 @@ namespace SDWorkFrame
         private void AddReplace()
         {
             if (!ValidateReplace()) return;
-            // Label, From and To are trimmed before storing. The 0 argument is passed on to
-            // ReplaceButtonConfig as it stands.
-            var r = new ReplaceButtonConfig(_txtLabel.Text.Trim(), _txtFrom.Text.Trim(), _txtTo.Text.Trim(), 0);
+            // Label, From and To are trimmed before storing.
+            var r = new ReplaceButtonConfig(_txtLabel.Text.Trim(), _txtFrom.Text.Trim(), _txtTo.Text.Trim());
             if (_pnlColorPreview.Tag is Color c) r.ButtonBackColor = c;
             _replaceConfigs.Add(r);
             RefreshReplaceList(); ClearReplaceInputs();
